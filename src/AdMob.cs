@@ -16,14 +16,29 @@ public class AdMob
 
     public void RequestBanner(string adID, AdSize adSize, AdPosition adPosition)
     {
+        bannerView = new BannerView(adID, adSize, adPosition);
+        bannerView.OnAdLoaded += HandleAdLoaded;
+        bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
+        bannerView.OnAdOpening += HandleAdOpened;
+        bannerView.OnAdClosed += HandleAdClosed;
+        bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
+        bannerView.LoadAd(createAdRequest());
     }
 
     /// <summary>
-    /// Creates a new interstitial object and clears the shown flag. No ad request is sent here.
+    /// Creates a new interstitial object, keeps its id for retries, attaches the handlers, sends the
+    /// ad request and clears the shown flag.
     /// </summary>
     public InterstitialAd RequestInterstitial(string adID)
     {
+        interstitialID = adID;
         interstitial = new InterstitialAd(adID);
+        interstitial.OnAdLoaded += HandleInterstitialLoaded;
+        interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
+        interstitial.OnAdOpening += HandleInterstitialOpened;
+        interstitial.OnAdClosed += HandleInterstitialClosed;
+        interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
+        interstitial.LoadAd(createAdRequest());
 
         interstitialShowed = false;
 
@@ -50,6 +65,13 @@ public class AdMob
 
     public bool ShowInterstitial()
     {
+        if (interstitial != null && interstitial.IsLoaded() && !interstitialShowed && !interstitialStopped)
+        {
+            // Marked before Show, since closing it requests the next one, which clears the flag.
+            interstitialShowed = true;
+            interstitial.Show();
+            return true;
+        }
         return false;
     }
 

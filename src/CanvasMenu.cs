@@ -48,6 +48,10 @@ public class CanvasMenu : MonoBehaviour
 
 	void lateAd()
 	{
+        if (WCSdk.Instance)
+        {
+            WCSdk.Instance.ShowSequence(0);
+        }
 	}
     // Update is called once per frame
     void Update()

@@ -1,0 +1,8 @@
+/// <summary>
+/// The ad networks an AdSequence can show through.
+/// </summary>
+public enum AdNetwork
+{
+    AdMob,
+    UnityAds
+}
