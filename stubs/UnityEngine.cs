@@ -466,14 +466,11 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
-    /// <summary>The ground is the plane y = 0.</summary>
+    /// <summary>The ground is solid below the plane y = 0, so a ray that starts in it hits at once.</summary>
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            float distance = -origin.y / direction.y * direction.magnitude;
-            return distance >= 0 && distance <= maxDistance;
-        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) =>
+            origin.y <= 0 || direction.y < 0 && origin.y / -direction.y * direction.magnitude <= maxDistance;
     }
 
     public class WaitForSeconds
