@@ -134,7 +134,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the routine up to its first yield now, then on from the frame loop.</summary>
-        public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Routine { owner = this, it = routine });
+        public void StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
 
         /// <summary>As in the engine, stops only coroutines started by name; nothing starts one by name here.</summary>
         public void StopCoroutine(string methodName)
@@ -157,7 +157,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static int frame;
 
-        internal class Routine
+        class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator it;
@@ -249,10 +249,15 @@ namespace UnityEngine
             p.b.gameObject.SendMessage(message, p.a, SendMessageOptions.DontRequireReceiver);
         }
 
-        internal static void Step(Routine r)
+        internal static void Start(MonoBehaviour owner, IEnumerator it)
         {
-            if (!routines.Contains(r))
-                routines.Add(r);
+            var r = new Routine { owner = owner, it = it };
+            routines.Add(r);
+            Step(r);
+        }
+
+        static void Step(Routine r)
+        {
             bool more;
             try
             {
