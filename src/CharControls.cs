@@ -94,13 +94,13 @@ public class CharControls : MonoBehaviour
     public void ResetTurnValue()
     {        
         StopCoroutine("fakeTurnResetValue");
-        StartCoroutine(fakeTurnResetValue());
+        StartCoroutine("fakeTurnResetValue");
     }
     //Devuelve el valor del eje del mando al 0 al lentamente
     public void ResetMovementValue()
     {
         StopCoroutine("fakeMovementResetValue");
-        StartCoroutine(fakeMovementResetValue());        
+        StartCoroutine("fakeMovementResetValue");        
     }
     //Devuelve el valor del eje del mando al 0 al lentamente en 0.1 segundos
     private IEnumerator fakeTurnResetValue()
@@ -115,11 +115,11 @@ public class CharControls : MonoBehaviour
             // by 0.2, so about five frames.
             t += Time.deltaTime / 0.1f;
             
-            mTurnInputValue =  Mathf.Lerp(val,0.0f,t);
+            m_TurnInputValue =  Mathf.Lerp(val,0.0f,t);
             yield return null;
         }
         // Lerp clamps t, but this final set makes sure the input ends at exactly zero.
-        mTurnInputValue =  0.0f;
+        m_TurnInputValue =  0.0f;
         
     }
     //Devuelve el valor del eje del mando al 0 al lentamente en 0.1 segundos
@@ -130,11 +130,11 @@ public class CharControls : MonoBehaviour
         while (t <= 1f)
         {
             t += Time.deltaTime / 0.1f;
-            mMovementInputValue = Mathf.Lerp(val,0.0f,t);
+            m_MovementInputValue = Mathf.Lerp(val,0.0f,t);
            
             yield return null;
         }
-        mMovementInputValue = 0.0f;
+        m_MovementInputValue = 0.0f;
 
     }
     //Funcion para que la IA meuva el kart

@@ -40,7 +40,7 @@ public class Sample : MonoBehaviour {
 	}
 
 	// Implement a function for showing a rewarded video ad:
-	 public void ShowAd(string zone = "rewardedVideoZone ") {
+	 public void ShowAd(string zone = "rewardedVideoZone") {
 		ShowOptions options = new ShowOptions();
 		options.resultCallback = AdCallbackhanler;
 

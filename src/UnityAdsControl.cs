@@ -44,7 +44,7 @@ public class UnityAdsControl : MonoBehaviour
 		// game is not paused.
 		if(Advertisement.isInitialized && Advertisement.IsReady(zoneId))
 		{
-	        // Decline and the result callback both set timeScale back to 1.
+	        // Decline, the result callback and a play with no ad ready set timeScale back to 1.
 	        Time.timeScale = 0;
 	        UIControl.SetActive(true);	
 		}else{
@@ -82,6 +82,7 @@ public class UnityAdsControl : MonoBehaviour
 		{
 			Advertisement.Show(zoneId, options);
 		}else{
+			Time.timeScale = 1;
 			hasMadeChoice=true;
 		}
 		HideVideoAdDIalog ();

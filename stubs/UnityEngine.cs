@@ -136,10 +136,12 @@ namespace UnityEngine
         /// <summary>Runs the routine up to its first yield now, then on from the frame loop.</summary>
         public void StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
 
-        /// <summary>As in the engine, stops only coroutines started by name; nothing starts one by name here.</summary>
-        public void StopCoroutine(string methodName)
-        {
-        }
+        /// <summary>Starts the script's routine method of that name, so that StopCoroutine can stop it by name.</summary>
+        public void StartCoroutine(string methodName) =>
+            Engine.Start(this, (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null), methodName);
+
+        /// <summary>As in the engine, stops only this script's coroutines started by that name.</summary>
+        public void StopCoroutine(string methodName) => Engine.Stop(this, methodName);
     }
 
     /// <summary>The frame loop: scenes, objects, trigger contacts, coroutines and the keys pressed this frame.</summary>
@@ -161,6 +163,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator it;
+            public string name;
             public int frame;
             public float time;
         }
@@ -249,9 +252,11 @@ namespace UnityEngine
             p.b.gameObject.SendMessage(message, p.a, SendMessageOptions.DontRequireReceiver);
         }
 
-        internal static void Start(MonoBehaviour owner, IEnumerator it)
+        internal static void Stop(MonoBehaviour owner, string name) => routines.RemoveAll(r => r.owner == owner && r.name == name);
+
+        internal static void Start(MonoBehaviour owner, IEnumerator it, string name = null)
         {
-            var r = new Routine { owner = owner, it = it };
+            var r = new Routine { owner = owner, it = it, name = name };
             routines.Add(r);
             Step(r);
         }

@@ -270,8 +270,11 @@ public class GameTests
         Do("click UnityAds ShowVideoAdDialog", "click UnityAds VideoAdPlay");
         Advertisement.result = ShowResult.Finished;
         Assert.Equal((10f, 1f), (Preferences.Instance.Fuel, Time.timeScale));
-        ads.hasMadeChoice = false;
+        Do("click UnityAds ShowVideoAdDialog");
         Advertisement.isInitialized = false;
+        Do("click UnityAds VideoAdPlay");
+        Assert.Equal(1f, Time.timeScale);
+        ads.hasMadeChoice = false;
         Do("click UnityAds ShowVideoAdDialog");
         Advertisement.isInitialized = true;
         Assert.Equal((1f, true), (Time.timeScale, ads.hasMadeChoice));
