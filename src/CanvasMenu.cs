@@ -33,7 +33,7 @@ public class CanvasMenu : MonoBehaviour
         // Requests an interstitial only when the WCSdk object exists.
         if (WCSdk.Instance)
         {
-            WCSdk.Instance.Normelor_RequestInterstitial();
+            WCSdk.Instance.AdMob_RequestInterstitial();
 
         }
         // testAd is static, so lateAd is scheduled only on the first menu visit of a run, not when

@@ -34,7 +34,7 @@ public class WCSdk : MonoBehaviour
         adMob.RequestBanner(bannerID, AdSize.Banner, AdPosition.Bottom);
     }
 
-    public void Normelor_RequestInterstitial()
+    public void AdMob_RequestInterstitial()
     {
         adMob.RequestInterstitial(interstitialID);
     }

@@ -299,7 +299,7 @@ public class GameTests
         Level(1);
         var sdk = WCSdk.Instance;
         var kept = sdk.adSequence;
-        sdk.Normelor_RequestInterstitial();
+        sdk.AdMob_RequestInterstitial();
         sdk.adSequence = new[] { new AdSequence { adSequence = new[] { AdNetwork.UnityAds, AdNetwork.AdMob }, failOver = AdNetwork.AdMob } };
         Take();
         sdk.ShowSequence(0);
